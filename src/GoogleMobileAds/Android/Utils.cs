@@ -1,0 +1,15 @@
+#if UNITY_ANDROID
+
+namespace GoogleMobileAds.Android
+{
+
+    using UnityEngine;
+
+    internal class Utils
+    {
+
+    }
+
+}
+
+#endif
