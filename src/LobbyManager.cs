@@ -51,7 +51,7 @@ public class LobbyManager : SceneSingleton<LobbyManager>
 
         UID uid = SceneSingleton<LobbyUI>.Instance.Selected;
 
-        if (uid == UID._NONE) return;
+        if (uid == UID.None) return;
         if (pos.x < MIN_X || pos.x > MAX_X) return;
         if (pos.z < MIN_Z || pos.z > MAX_Z) return;
 
@@ -85,7 +85,7 @@ public class LobbyManager : SceneSingleton<LobbyManager>
         // The collider size follows the unit size class. Other types keep the default box.
         BoxCollider coll = obj.AddComponent<BoxCollider>();
         Props prop = Stat.Get(uid);
-        if (prop._type == UNIT_TYPE.S)
+        if (prop._type == UNIT_TYPE.H)
         {
             coll.center = new Vector3(0, 0.5f, 0);
             coll.size = new Vector3(0.5f, 1.0f, 0.5f);

@@ -1,0 +1,6 @@
+public enum EAdsReadyState
+{
+    NotReady,
+    Ready,
+    Expired
+}

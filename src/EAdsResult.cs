@@ -1,0 +1,7 @@
+public enum EAdsResult
+{
+    Success,
+    Finished,
+    Skipped,
+    Failed
+}

@@ -1,0 +1,4 @@
+public enum PLAYER_MODE
+{
+    AI
+}

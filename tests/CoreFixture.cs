@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using System.IO;
+using beltezo;
+using game;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Loads balance.bytes from the repository and stands in for the views until a scene gives them.
+/// </summary>
+public class CoreFixture : IUnitViewFactory
+{
+	public static readonly string Root = FindRoot();
+	public readonly List<string> Log = new List<string>();
+
+	public CoreFixture()
+	{
+		Stat.LoadData( File.ReadAllBytes( Path.Combine( Root, "Assets/Resources/Data/balance.bytes" ) ) );
+	}
+
+	static string FindRoot()
+	{
+		string dir = System.AppContext.BaseDirectory;
+		while (!File.Exists( Path.Combine( dir, "Game.csproj" ) ))
+		{
+			dir = Path.GetDirectoryName( dir );
+		}
+		return dir;
+	}
+
+	public IUnitView OnCreate( UID uid )
+	{
+		return new View( uid, Log );
+	}
+
+	public void Start( int seed )
+	{
+		Log.Clear();
+		GameLogic.Init( this, seed );
+	}
+
+	public BaseUnit Create( UID uid, SIDE side, int x, int y )
+	{
+		return GameLogic.CreateUnit( uid, side, Stat.Get( uid ), new Vector( x, y ) );
+	}
+
+	public int Count( string prefix )
+	{
+		return Log.FindAll( line => line.StartsWith( prefix ) ).Count;
+	}
+
+	class View : IUnitView
+	{
+		readonly UID _uid;
+		readonly List<string> _log;
+
+		public View( UID uid, List<string> log )
+		{
+			_uid = uid;
+			_log = log;
+		}
+
+		public void OnInit( BaseUnit unit, Vector pos, int rotation, int altitude ) { _log.Add( "init " + _uid ); }
+		public void OnMove( Vector pos, int altitude ) { _log.Add( "move " + _uid ); }
+		public void OnRotate( int rotation, int turretRotation ) { }
+		public void OnStop( Vector pos ) { }
+		public void OnAttack( int rotation, int turretRotation, int fireAngle, int fireCount ) { _log.Add( "attack " + _uid ); }
+		public void OnExplode( BaseUnit target, Vector hitPos, int hitHeight ) { _log.Add( (target == null ? "miss " : "hit ") + _uid ); }
+		public void OnDie( ATTACK_TYPE attackType ) { _log.Add( "die " + _uid ); }
+		public void OnRelease() { _log.Add( "release " + _uid ); }
+	}
+}
