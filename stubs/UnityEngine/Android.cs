@@ -1,30 +1,21 @@
 // Stand-in for Unity's Android bridge (AndroidJavaClass/Object/Proxy). The only Java side here is
-// the game's activity: its rewarded video "plays" and answers through SendMessage as the real
-// activity does with UnitySendMessage; the other calls are logged.
+// the game's activity: its rewarded video "plays" and answers through SendMessage, as the real
+// activity does with UnitySendMessage; its other calls are logged.
 using System;
 
 namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { ClassName = className; }
-		internal string ClassName { get; }
+		readonly string _className;
 
-		public virtual void Call(string methodName, params object[] args) { Debug.Log(ClassName + "." + methodName + "(" + string.Join(", ", args) + ")"); }
-		public T Call<T>(string methodName, params object[] args)
-		{
-			Call(methodName, args);
-			return default(T);
-		}
-		public void CallStatic(string methodName, params object[] args) { Call(methodName, args); }
-		public T Get<T>(string fieldName) { return GetStatic<T>(fieldName); }
+		public AndroidJavaObject(string className, params object[] args) => _className = className;
+		public virtual void Call(string methodName, params object[] args) => Debug.Log(_className + "." + methodName + "(" + string.Join(", ", args) + ")");
 		public T GetStatic<T>(string fieldName)
 		{
-			if (ClassName == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(T).IsAssignableFrom(typeof(ActivityStandIn)))
-			{
-				return (T)(object)ActivityStandIn.Instance;
-			}
-			Debug.LogWarning("AndroidJavaObject: no field " + ClassName + "." + fieldName);
+			if (_className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(T).IsAssignableFrom(typeof(Activity)))
+				return (T)(object)new Activity();
+			Debug.LogWarning("AndroidJavaObject: no field " + _className + "." + fieldName);
 			return default(T);
 		}
 		public void Dispose() { }
@@ -37,44 +28,31 @@ namespace UnityEngine
 
 	public class AndroidJavaProxy
 	{
-		public readonly AndroidJavaClass javaInterface;
-		public AndroidJavaProxy(string javaInterface) : this(javaInterface == null ? null : new AndroidJavaClass(javaInterface)) { }
-		public AndroidJavaProxy(AndroidJavaClass javaInterface) { this.javaInterface = javaInterface; }
+		public readonly string javaInterface;
+		public AndroidJavaProxy(string javaInterface) => this.javaInterface = javaInterface;
 	}
 
-	/// <summary>The game's Android activity.</summary>
-	sealed class ActivityStandIn : AndroidJavaObject
+	sealed class Activity : AndroidJavaObject
 	{
-		internal static readonly ActivityStandIn Instance = new ActivityStandIn();
-		ActivityStandIn() : base("com.unity3d.player.UnityPlayerActivity") { }
+		internal Activity() : base("com.unity3d.player.UnityPlayerActivity") { }
 
 		public override void Call(string methodName, params object[] args)
 		{
-			string arg = args != null && args.Length > 0 ? Convert.ToString(args[0]) : null;
-			switch (methodName)
+			string arg = args.Length > 0 ? Convert.ToString(args[0]) : null;
+			Debug.Log(args.Length == 0 ? methodName : methodName + " " + string.Join(", ", args));
+			if (methodName == "QuitGame")
+				Application.Quit();
+			if (methodName != "GameVideo1")
+				return;
+			// The video counts as watched next frame; the activity tells AndroidObj.
+			Engine.NextFrame(() =>
 			{
-				case "GameVideo1":
-					// The rewarded video: reported watched on the next frame, to the object named AndroidObj.
-					Debug.Log("GameVideo1 " + arg + ": rewarded video shown");
-					Engine.NextFrame(() =>
-					{
-						GameObject target = GameObject.Find("AndroidObj");
-						if (target == null)
-						{
-							Debug.LogWarning("GameVideo1: no active object named AndroidObj for AdSuccessCallBack");
-							return;
-						}
-						target.SendMessage("AdSuccessCallBack", arg);
-					});
-					break;
-				case "QuitGame":
-					Debug.Log("QuitGame");
-					Application.Quit();
-					break;
-				default:
-					Debug.Log(args == null || args.Length == 0 ? methodName : methodName + " " + string.Join(", ", args));
-					break;
-			}
+				GameObject target = GameObject.Find("AndroidObj");
+				if (target == null)
+					Debug.LogWarning("GameVideo1: no active object named AndroidObj for AdSuccessCallBack");
+				else
+					target.SendMessage("AdSuccessCallBack", arg);
+			});
 		}
 	}
 }

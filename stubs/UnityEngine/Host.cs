@@ -1,17 +1,16 @@
-// Stand-in for the Unity player itself: the Host API that a player program or a test uses to build
+// Stand-in for the Unity player itself: the Host API that the player program or a test uses to build
 // scenes and prefabs and run frames, plus Time, Input, Application, Screen and QualitySettings.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>The player's side: registers scenes and prefabs, feeds input and runs frames.</summary>
 	public static class Host
 	{
-		/// <summary>Registers the builder that SceneManager.LoadScene(name) runs to create the scene's objects.</summary>
-		public static void RegisterScene(string name, Action build) { Engine.Scenes[name] = build; }
+		// The builder that SceneManager.LoadScene(name) runs; its objects form the scene.
+		public static void RegisterScene(string name, Action build) => Engine.Scenes[name] = build;
 
-		/// <summary>An inert template registered for Resources.Load(path): no lifecycle, not in any scene; kept across loads and Reset.</summary>
+		// An inert template for Resources.Load(path): no lifecycle, in no scene, kept by loads and Reset.
 		public static GameObject CreatePrefab(string path)
 		{
 			GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1), Engine.PrefabScene, false);
@@ -19,48 +18,42 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Runs one frame: Starts, due fixed steps and collisions, Update, coroutines and invokes, LateUpdate, destroys, scene load.</summary>
-		public static void Step() { Engine.Step(); }
-		public static void Step(int frames)
+		// One frame: Starts, due fixed steps with collisions, Update, coroutines, invokes, LateUpdate,
+		// then destroys and a pending scene load.
+		public static void Step(int frames = 1)
 		{
 			for (int i = 0; i < frames; i++)
-			{
 				Engine.Step();
-			}
 		}
 
-		/// <summary>The touches seen from the next frame on, kept until changed.</summary>
-		public static void SetTouches(params Touch[] touches) { Input._touches = touches ?? new Touch[0]; }
-		/// <summary>Mouse position and left button; GetMouseButtonDown/Up fire on the next frame after a change.</summary>
+		// Input from the next frame on: touches and mouse are kept until changed, a key is down one frame.
+		public static void SetTouches(params Touch[] touches) => Input._touches = touches ?? new Touch[0];
 		public static void SetMouse(Vector3 position, bool held)
 		{
 			Input._mousePosition = position;
 			Input._held = held;
 		}
-		/// <summary>GetKeyDown(key) is true during the next frame only.</summary>
-		public static void PressKey(string key) { Input._pendingKeys.Add(key); }
+		public static void PressKey(string key) => Input._pendingKeys.Add(key);
 		public static void SetScreenSize(int width, int height)
 		{
 			Screen.width = width;
 			Screen.height = height;
 		}
-		/// <summary>Invokes the button's onClick when it is interactable and active; true if it did.</summary>
+
 		public static bool Click(UI.Button button)
 		{
 			if (!Object.Alive(button) || !button.IsInteractable())
-			{
 				return false;
-			}
 			button.onClick.Invoke();
 			return true;
 		}
 
-		/// <summary>Set by Application.Quit().</summary>
 		public static bool QuitRequested { get; internal set; }
-		/// <summary>The last exception thrown by a script message, coroutine, invoke or scene builder (each is also logged).</summary>
+		// The last exception a script message, coroutine, invoke or scene builder threw (each is logged).
 		public static Exception LastException { get; set; }
 
-		/// <summary>Destroys every object (DontDestroyOnLoad ones too) and clears time, input and pending work; keeps scenes and prefabs.</summary>
+		// Destroys every object (DontDestroyOnLoad ones too), clears time, input and pending work and
+		// sceneLoaded subscribers; keeps registered scenes and prefabs.
 		public static void Reset()
 		{
 			Engine.Reset();
@@ -76,24 +69,18 @@ namespace UnityEngine
 	{
 		static float _timeScale = 1f;
 
-		/// <summary>Scaled seconds since start (Time.fixedTime inside FixedUpdate).</summary>
-		public static float time { get { return (float)(Engine.InFixedStep ? Engine.FixedNow : Engine.Now); } }
-		public static float deltaTime { get { return Engine.InFixedStep ? fixedDeltaTime : Engine.DeltaTime; } }
-		public static float unscaledTime { get { return (float)Engine.UnscaledNow; } }
-		public static float unscaledDeltaTime { get { return Engine.UnscaledDeltaTime; } }
-		public static float fixedTime { get { return (float)Engine.FixedNow; } }
+		public static float time => (float)(Engine.InFixedStep ? Engine.FixedNow : Engine.Now);
+		public static float deltaTime => Engine.InFixedStep ? fixedDeltaTime : Engine.DeltaTime;
+		public static float unscaledDeltaTime => Engine.UnscaledDeltaTime;
+		public static float fixedTime => (float)Engine.FixedNow;
 		public static float fixedDeltaTime { get; set; } = 0.04f;
-		public static float timeScale { get { return _timeScale; } set { _timeScale = Math.Max(0f, value); } }
-		public static int frameCount { get { return Engine.FrameCount; } }
+		public static float timeScale { get => _timeScale; set => _timeScale = Math.Max(0f, value); }
+		public static int frameCount => Engine.FrameCount;
 	}
 
 	public enum TouchPhase
 	{
-		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Began, Moved, Stationary, Ended, Canceled
 	}
 
 	public struct Touch
@@ -107,18 +94,18 @@ namespace UnityEngine
 	{
 		internal static Touch[] _touches = new Touch[0];
 		internal static Vector3 _mousePosition;
-		internal static bool _held;
 		internal static HashSet<string> _pendingKeys = new HashSet<string>();
+		internal static bool _held;
 		static HashSet<string> _keys = new HashSet<string>();
 		static bool _wasHeld, _down, _up;
 
-		public static int touchCount { get { return _touches.Length; } }
-		public static Touch GetTouch(int index) { return _touches[index]; }
-		public static Vector3 mousePosition { get { return _mousePosition; } }
-		public static bool GetMouseButton(int button) { return button == 0 && _held; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && _up; }
-		public static bool GetKeyDown(string name) { return _keys.Contains(name); }
+		public static int touchCount => _touches.Length;
+		public static Touch GetTouch(int index) => _touches[index];
+		public static Vector3 mousePosition => _mousePosition;
+		public static bool GetMouseButton(int button) => button == 0 && _held;
+		public static bool GetMouseButtonDown(int button) => button == 0 && _down;
+		public static bool GetMouseButtonUp(int button) => button == 0 && _up;
+		public static bool GetKeyDown(string name) => _keys.Contains(name);
 
 		internal static void BeginFrame()
 		{
@@ -145,20 +132,14 @@ namespace UnityEngine
 
 	public enum SystemLanguage
 	{
-		English,
-		Korean,
-		Unknown
+		English, Korean
 	}
 
 	public static class Application
 	{
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isPlaying { get { return true; } }
-		/// <summary>Korean when LANG starts with "ko", else English.</summary>
-		public static SystemLanguage systemLanguage
-		{
-			get { return (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("ko") ? SystemLanguage.Korean : SystemLanguage.English; }
-		}
+		public static bool isPlaying => true;
+		public static SystemLanguage systemLanguage => (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("ko") ? SystemLanguage.Korean : SystemLanguage.English;
 		public static void Quit()
 		{
 			Debug.Log("Application.Quit");

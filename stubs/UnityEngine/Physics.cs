@@ -1,20 +1,15 @@
-// Stand-in for Unity's physics and camera: BoxCollider, Rigidbody, Collision (OnCollisionEnter on
-// overlap), Physics.Raycast against boxes, and Camera (Camera.main, ScreenPointToRay).
+// Stand-in for Unity's physics and camera: BoxCollider, Rigidbody, Collision (OnCollisionEnter when
+// boxes begin to overlap), Physics.Raycast against boxes, Camera (Camera.main, ScreenPointToRay).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-
-		internal virtual bool GetBox(out Vector3 center, out Vector3[] halfAxes)
-		{
-			center = Vector3.zero;
-			halfAxes = null;
-			return false;
-		}
+		internal virtual Vector3[] WorldBox() => null;
 	}
 
 	public class BoxCollider : Collider
@@ -22,41 +17,35 @@ namespace UnityEngine
 		public Vector3 center { get; set; } = Vector3.zero;
 		public Vector3 size { get; set; } = Vector3.one;
 
-		// World centre and the three half-extent vectors (rotation and scale applied).
-		internal override bool GetBox(out Vector3 worldCenter, out Vector3[] halfAxes)
+		// World centre, three unit axes, three half-extent vectors.
+		internal override Vector3[] WorldBox()
 		{
 			Transform t = transform;
-			worldCenter = t.TransformPoint(center);
-			halfAxes = new[]
-			{
-				t.TransformVector(new Vector3(size.x / 2, 0, 0)),
-				t.TransformVector(new Vector3(0, size.y / 2, 0)),
-				t.TransformVector(new Vector3(0, 0, size.z / 2))
-			};
-			return true;
+			Vector3[] box = { t.TransformPoint(center), t.rotation * Vector3.right, t.rotation * Vector3.up, t.rotation * Vector3.forward, default, default, default };
+			for (int i = 1; i < 4; i++)
+				box[i + 3] = box[i] * t.TransformVector(Vector3.Scale(size / 2, i == 1 ? Vector3.right : i == 2 ? Vector3.up : Vector3.forward)).magnitude;
+			return box;
 		}
 	}
 
-	/// <summary>Marks an object as moved by physics: its colliders report OnCollisionEnter.</summary>
 	public class Rigidbody : Component
 	{
 	}
 
 	public class Collision
 	{
-		internal Collision(Collider other) { collider = other; }
+		internal Collision(Collider other) => collider = other;
 		public Collider collider { get; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
+		public GameObject gameObject => collider.gameObject;
+		public Transform transform => collider.transform;
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider?.transform; } }
+		public Transform transform => collider?.transform;
 	}
 
 	public static class Physics
@@ -64,126 +53,82 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		static HashSet<long> _touching = new HashSet<long>();
 
-		/// <summary>The nearest enabled box on an active object of a layer in layerMask that the ray enters within maxDistance.</summary>
+		// The nearest enabled box on an active object in layerMask.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			hitInfo = default(RaycastHit);
 			bool found = false;
-			foreach (Collider c in Engine.Colliders)
+			foreach (Collider c in Engine.Live<Collider>())
 			{
-				if (!Usable(c) || (layerMask & (1 << c._gameObject.layer)) == 0 || !c.GetBox(out Vector3 center, out Vector3[] axes))
-				{
+				Vector3[] box = Usable(c) && (layerMask & (1 << c._gameObject.layer)) != 0 ? c.WorldBox() : null;
+				if (box == null)
 					continue;
-				}
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
-				Vector3 normal = Vector3.zero;
-				bool miss = false;
-				foreach (Vector3 a in axes)
+				for (int i = 1; i < 4; i++)
 				{
-					float len2 = a.sqrMagnitude;
-					float o = len2 > 0 ? Vector3.Dot(ray.origin - center, a) / len2 : 0;
-					float d = len2 > 0 ? Vector3.Dot(ray.direction, a) / len2 : 0;
-					if (Math.Abs(d) < 1e-12f)
+					float e = box[i + 3].magnitude, o = Vector3.Dot(ray.origin - box[0], box[i]), d = Vector3.Dot(ray.direction, box[i]);
+					if (Math.Abs(d) < 1e-9f)
 					{
-						miss |= Math.Abs(o) > 1;
+						if (Math.Abs(o) > e)
+							exit = float.NegativeInfinity;
 						continue;
 					}
-					float t0 = (-1 - o) / d, t1 = (1 - o) / d;
-					if (Math.Min(t0, t1) > enter)
-					{
-						enter = Math.Min(t0, t1);
-						normal = a.normalized * (d > 0 ? -1 : 1);
-					}
+					float t0 = (-e - o) / d, t1 = (e - o) / d;
+					enter = Math.Max(enter, Math.Min(t0, t1));
 					exit = Math.Min(exit, Math.Max(t0, t1));
 				}
-				if (miss || enter > exit || enter < 0 || enter > maxDistance || found && enter >= hitInfo.distance)
+				if (enter <= exit && enter >= 0 && enter <= maxDistance && !(found && enter >= hitInfo.distance))
 				{
-					continue;
+					found = true;
+					hitInfo = new RaycastHit { point = ray.GetPoint(enter), distance = enter, collider = c };
 				}
-				found = true;
-				hitInfo = new RaycastHit { point = ray.GetPoint(enter), normal = normal, distance = enter, collider = c };
 			}
 			return found;
 		}
 
-		static bool Usable(Collider c) { return !c._destroyed && c.enabled && c._gameObject._running; }
+		static bool Usable(Collider c) => !c._destroyed && c.enabled && c._gameObject._running;
 
-		static bool HasRigidbody(GameObject go)
-		{
-			for (Transform t = go.transform; !(t is null); t = t._parent)
-			{
-				if (t._gameObject.GetComponent<Rigidbody>() != null)
-				{
-					return true;
-				}
-			}
-			return false;
-		}
+		static bool HasRigidbody(Transform t) => !(t is null) && (t._gameObject.GetComponent<Rigidbody>() != null || HasRigidbody(t._parent));
 
-		static bool Overlap(Vector3 ca, Vector3[] a, Vector3 cb, Vector3[] b)
+		static bool Overlap(Vector3[] a, Vector3[] b)
 		{
-			Vector3 d = cb - ca;
-			List<Vector3> tests = new List<Vector3>(a);
-			tests.AddRange(b);
-			foreach (Vector3 u in a)
+			List<Vector3> axes = new List<Vector3>();
+			for (int i = 1; i < 4; i++)
 			{
-				foreach (Vector3 v in b)
-				{
-					tests.Add(Vector3.Cross(u, v));
-				}
+				axes.Add(a[i]);
+				axes.Add(b[i]);
+				for (int j = 1; j < 4; j++)
+					axes.Add(Vector3.Cross(a[i], b[j]));
 			}
-			foreach (Vector3 axis in tests)
+			foreach (Vector3 axis in axes)
 			{
-				if (axis.sqrMagnitude < 1e-12f)
-				{
-					continue;
-				}
-				float ra = 0, rb = 0;
-				for (int i = 0; i < 3; i++)
-				{
-					ra += Math.Abs(Vector3.Dot(a[i], axis));
-					rb += Math.Abs(Vector3.Dot(b[i], axis));
-				}
-				if (Math.Abs(Vector3.Dot(d, axis)) > ra + rb)
-				{
+				float reach = 0;
+				for (int i = 4; i < 7; i++)
+					reach += Math.Abs(Vector3.Dot(a[i], axis)) + Math.Abs(Vector3.Dot(b[i], axis));
+				if (axis.sqrMagnitude > 1e-12f && Math.Abs(Vector3.Dot(b[0] - a[0], axis)) > reach)
 					return false;
-				}
 			}
 			return true;
 		}
 
-		// One fixed step: OnCollisionEnter for box pairs (at least one with a Rigidbody) that began to overlap.
+		// OnCollisionEnter for box pairs (one with a Rigidbody) that began to overlap.
 		internal static void Step()
 		{
-			List<Collider> boxes = new List<Collider>();
-			List<Vector3> centers = new List<Vector3>();
-			List<Vector3[]> axes = new List<Vector3[]>();
-			List<bool> rigid = new List<bool>();
-			foreach (Collider c in Engine.Colliders)
-			{
-				if (Usable(c) && c.GetBox(out Vector3 center, out Vector3[] ax))
-				{
-					boxes.Add(c);
-					centers.Add(center);
-					axes.Add(ax);
-					rigid.Add(HasRigidbody(c._gameObject));
-				}
-			}
+			List<Collider> cs = Engine.Live<Collider>().Where(c => Usable(c) && c.WorldBox() != null).ToList();
+			List<Vector3[]> boxes = cs.ConvertAll(c => c.WorldBox());
+			List<bool> rigid = cs.ConvertAll(c => HasRigidbody(c.transform));
 			HashSet<long> touching = new HashSet<long>();
 			List<Collider[]> entered = new List<Collider[]>();
-			for (int i = 0; i < boxes.Count; i++)
+			for (int i = 0; i < cs.Count; i++)
 			{
-				for (int j = i + 1; j < boxes.Count; j++)
+				for (int j = i + 1; j < cs.Count; j++)
 				{
-					if ((rigid[i] || rigid[j]) && !ReferenceEquals(boxes[i]._gameObject, boxes[j]._gameObject) && Overlap(centers[i], axes[i], centers[j], axes[j]))
-					{
-						long key = ((long)boxes[i]._instanceId << 32) | (uint)boxes[j]._instanceId;
-						touching.Add(key);
-						if (!_touching.Contains(key))
-						{
-							entered.Add(new[] { boxes[i], boxes[j] });
-						}
-					}
+					if (!(rigid[i] || rigid[j]) || ReferenceEquals(cs[i]._gameObject, cs[j]._gameObject) || !Overlap(boxes[i], boxes[j]))
+						continue;
+					long key = ((long)cs[i]._instanceId << 32) | (uint)cs[j]._instanceId;
+					touching.Add(key);
+					if (!_touching.Contains(key))
+						entered.Add(new[] { cs[i], cs[j] });
 				}
 			}
 			_touching = touching;
@@ -196,17 +141,12 @@ namespace UnityEngine
 
 		static void Send(Collider self, Collider other)
 		{
-			Collision collision = new Collision(other);
 			foreach (Component c in self._gameObject._components.ToArray())
-			{
-				if (c is MonoBehaviour mb && mb._awoken && !mb._destroyed && mb.Messages.OnCollisionEnter != null)
-				{
-					Engine.Call(mb, mb.Messages.OnCollisionEnter, new object[] { collision });
-				}
-			}
+				if (c is MonoBehaviour mb && mb._awoken && !mb._destroyed && mb.Message(Msg.OnCollisionEnter) != null)
+					Engine.Call(mb, mb.Message(Msg.OnCollisionEnter), new object[] { new Collision(other) });
 		}
 
-		internal static void Reset() { _touching.Clear(); }
+		internal static void Reset() => _touching.Clear();
 	}
 
 	public class Camera : Behaviour
@@ -215,43 +155,28 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
-		public float aspect { get { return pixelWidth / (float)pixelHeight; } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
+		public float aspect => pixelWidth / (float)pixelHeight;
+		public int pixelWidth => Screen.width;
+		public int pixelHeight => Screen.height;
 
-		/// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
 		public static Camera main
 		{
 			get
 			{
 				foreach (GameObject go in Engine.Objects)
-				{
-					if (go._running && !go._destroyed && go.tag == "MainCamera")
-					{
-						foreach (Component c in go._components)
-						{
-							if (c is Camera cam && cam.isActiveAndEnabled)
-							{
-								return cam;
-							}
-						}
-					}
-				}
+					if (go.tag == "MainCamera" && go.Findable && go.GetComponent<Camera>() is Camera cam && cam.enabled)
+						return cam;
 				return null;
 			}
 		}
 
-		/// <summary>The ray from the near plane through the screen point (pixels, origin bottom-left).</summary>
+		// Screen pixels, origin bottom-left.
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Transform t = transform;
 			float nx = position.x / pixelWidth * 2 - 1, ny = position.y / pixelHeight * 2 - 1;
 			if (orthographic)
-			{
-				Vector3 offset = new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, nearClipPlane);
-				return new Ray(t.position + t.rotation * offset, t.forward);
-			}
+				return new Ray(t.position + t.rotation * new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, nearClipPlane), t.forward);
 			float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			Vector3 dir = t.rotation * new Vector3(nx * tan * aspect, ny * tan, 1);
 			return new Ray(t.position + dir * nearClipPlane, dir);

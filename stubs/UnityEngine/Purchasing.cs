@@ -1,5 +1,5 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing) with an app store that lists the products asked
-// for, without prices, and declines every purchase (nothing can be paid for here).
+// Stand-in for Unity IAP (UnityEngine.Purchasing) with a store that lists the products asked for,
+// without prices, and declines every purchase: nothing can be paid for here.
 using System;
 using System.Collections.Generic;
 
@@ -7,83 +7,61 @@ namespace UnityEngine.Purchasing
 {
 	public enum ProductType
 	{
-		Consumable,
-		NonConsumable,
-		Subscription
+		Consumable, NonConsumable, Subscription
 	}
 
 	public enum InitializationFailureReason
 	{
-		PurchasingUnavailable,
-		NoProductsAvailable,
-		AppNotKnown
+		PurchasingUnavailable, NoProductsAvailable, AppNotKnown
 	}
 
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
-		ExistingPurchasePending,
-		ProductUnavailable,
-		SignatureInvalid,
-		UserCancelled,
-		PaymentDeclined,
-		DuplicateTransaction,
-		Unknown
+		PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
 	}
 
 	public enum PurchaseProcessingResult
 	{
-		Complete,
-		Pending
+		Complete, Pending
 	}
 
 	public class ProductDefinition
 	{
-		internal ProductDefinition(string id, ProductType type)
-		{
-			this.id = id;
-			storeSpecificId = id;
-			this.type = type;
-		}
+		internal ProductDefinition(string id, ProductType type) => (this.id, storeSpecificId, this.type) = (id, id, type);
 		public string id { get; }
 		public string storeSpecificId { get; }
 		public ProductType type { get; }
 	}
 
-	/// <summary>What the store tells about a product; this store gives only the id as title.</summary>
+	// The store gives no details: title = id, price 0, texts empty.
 	public class ProductMetadata
 	{
-		internal ProductMetadata(string title) { localizedTitle = title; }
+		internal ProductMetadata(string title) => localizedTitle = title;
 		public string localizedTitle { get; }
-		public string localizedDescription { get; } = "";
-		public decimal localizedPrice { get; }
-		public string localizedPriceString { get; } = "";
-		public string isoCurrencyCode { get; } = "";
+		public string localizedDescription => "";
+		public decimal localizedPrice => 0;
+		public string localizedPriceString => "";
+		public string isoCurrencyCode => "";
 	}
 
 	public class Product
 	{
-		internal Product(string id, ProductType type)
-		{
-			definition = new ProductDefinition(id, type);
-			metadata = new ProductMetadata(id);
-		}
+		internal Product(string id, ProductType type) => (definition, metadata) = (new ProductDefinition(id, type), new ProductMetadata(id));
 		public ProductDefinition definition { get; }
 		public ProductMetadata metadata { get; }
-		public bool availableToPurchase { get { return true; } }
+		public bool availableToPurchase => true;
 	}
 
 	public class ProductCollection
 	{
-		readonly Product[] _all;
-		internal ProductCollection(Product[] all) { _all = all; }
-		public Product[] all { get { return (Product[])_all.Clone(); } }
-		public Product WithID(string id) { return Array.Find(_all, p => p.definition.id == id); }
+		internal ProductCollection(Product[] all) => this.all = all;
+		public Product[] all { get; }
+		public Product WithID(string id) => Array.Find(all, p => p.definition.id == id);
 	}
 
 	public class PurchaseEventArgs
 	{
-		internal PurchaseEventArgs(Product product) { purchasedProduct = product; }
+		internal PurchaseEventArgs(Product product) => purchasedProduct = product;
 		public Product purchasedProduct { get; }
 	}
 
@@ -111,16 +89,15 @@ namespace UnityEngine.Purchasing
 
 	public class StandardPurchasingModule : IPurchasingModule
 	{
-		static readonly StandardPurchasingModule _instance = new StandardPurchasingModule();
 		StandardPurchasingModule() { }
-		public static StandardPurchasingModule Instance() { return _instance; }
+		public static StandardPurchasingModule Instance() => new StandardPurchasingModule();
 	}
 
 	public class ConfigurationBuilder
 	{
 		internal readonly List<Product> _products = new List<Product>();
 		ConfigurationBuilder() { }
-		public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
+		public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
 			_products.RemoveAll(p => p.definition.id == id);
@@ -131,26 +108,22 @@ namespace UnityEngine.Purchasing
 
 	public static class UnityPurchasing
 	{
-		/// <summary>Initializes on the next frame with exactly the builder's products.</summary>
+		// Initialized next frame with exactly the builder's products.
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
-			StoreStandIn store = new StoreStandIn(listener, builder._products.ToArray());
+			Store store = new Store(listener, builder._products.ToArray());
 			Engine.NextFrame(() => listener.OnInitialized(store, store));
 		}
 	}
 
-	sealed class StoreStandIn : IStoreController, IExtensionProvider
+	sealed class Store : IStoreController, IExtensionProvider
 	{
 		readonly IStoreListener _listener;
 
-		internal StoreStandIn(IStoreListener listener, Product[] products)
-		{
-			_listener = listener;
-			this.products = new ProductCollection(products);
-		}
+		internal Store(IStoreListener listener, Product[] products) => (_listener, this.products) = (listener, new ProductCollection(products));
 		public ProductCollection products { get; }
 
-		/// <summary>Always declined (on the next frame): PaymentDeclined, or ProductUnavailable for an unknown id.</summary>
+		// Always declined, on the next frame.
 		public void InitiatePurchase(string productId)
 		{
 			Product product = products.WithID(productId);

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Transform: parenting, local and world position/rotation/scale, Find by path.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,29 +9,25 @@ namespace UnityEngine
 		Self
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform _parent;
 		internal readonly List<Transform> _children = new List<Transform>();
-		internal Vector3 _localPosition;
+		internal Vector3 _localPosition, _localScale = Vector3.one;
 		internal Quaternion _localRotation = Quaternion.identity;
-		internal Vector3 _localScale = Vector3.one;
 
 		internal Transform() { }
 
-		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-		public Transform root { get { return _parent is null ? this : _parent.root; } }
-		public int childCount { get { return _children.Count; } }
-		public Transform GetChild(int index) { return _children[index]; }
-		public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
+		public Transform parent { get => _parent; set => SetParent(value, true); }
+		public Transform root => _parent is null ? this : _parent.root;
+		public int childCount => _children.Count;
+		public Transform GetChild(int index) => _children[index];
 
-		public void SetParent(Transform p) { SetParent(p, true); }
+		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (ReferenceEquals(p, _parent))
-			{
 				return;
-			}
 			for (Transform t = p; !(t is null); t = t._parent)
 			{
 				if (ReferenceEquals(t, this))
@@ -41,7 +36,7 @@ namespace UnityEngine
 					return;
 				}
 			}
-			Vector3 wp = position, ws = lossyScale;
+			Vector3 wp = position, ws = lossyScale, ps = p is null ? Vector3.one : p.lossyScale;
 			Quaternion wr = rotation;
 			_parent?._children.Remove(this);
 			_parent = p;
@@ -54,57 +49,42 @@ namespace UnityEngine
 			{
 				position = wp;
 				rotation = wr;
-				Vector3 ps = p is null ? Vector3.one : p.lossyScale;
 				_localScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
 			}
 			Engine.Refresh(_gameObject);
 		}
 
-		/// <summary>The child at that path ("a/b"), inactive ones included; null when there is none.</summary>
 		public Transform Find(string path)
 		{
 			Transform cur = this;
 			foreach (string part in path.Split('/'))
 			{
-				Transform next = null;
-				foreach (Transform c in cur._children)
-				{
-					if (c.name == part && !c._destroyed)
-					{
-						next = c;
-						break;
-					}
-				}
-				if (next is null)
-				{
+				cur = cur._children.Find(c => c.name == part && !c._destroyed);
+				if (cur is null)
 					return null;
-				}
-				cur = next;
 			}
 			return cur;
 		}
 
-		public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
-		public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value.Normalized(); } }
-		public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
-		public Vector3 lossyScale { get { return _parent is null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
-
+		public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
+		public Quaternion localRotation { get => _localRotation; set => _localRotation = value.Normalized(); }
+		public Vector3 localScale { get => _localScale; set => _localScale = value; }
+		public Vector3 lossyScale => _parent is null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 		public Vector3 position
 		{
-			get { return _parent is null ? _localPosition : _parent.TransformPoint(_localPosition); }
-			set { _localPosition = _parent is null ? value : _parent.InverseTransformPoint(value); }
+			get => _parent is null ? _localPosition : _parent.TransformPoint(_localPosition);
+			set => _localPosition = _parent is null ? value : _parent.InverseTransformPoint(value);
 		}
 		public Quaternion rotation
 		{
-			get { return _parent is null ? _localRotation : _parent.rotation * _localRotation; }
-			set { localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+			get => _parent is null ? _localRotation : _parent.rotation * _localRotation;
+			set => localRotation = _parent is null ? value : Quaternion.Inverse(_parent.rotation) * value;
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-
+		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		public Vector3 forward => rotation * Vector3.forward;
+		public Vector3 up => rotation * Vector3.up;
+		public Vector3 right => rotation * Vector3.right;
 		public Matrix4x4 localToWorldMatrix
 		{
 			get
@@ -124,26 +104,16 @@ namespace UnityEngine
 			Vector3 q = Quaternion.Inverse(_localRotation) * ((_parent is null ? p : _parent.InverseTransformPoint(p)) - _localPosition);
 			return new Vector3(Div(q.x, _localScale.x), Div(q.y, _localScale.y), Div(q.z, _localScale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		/// <summary>Rotation and scale without the translation.</summary>
-		public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
+		public Vector3 TransformDirection(Vector3 d) => rotation * d;
+		public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
+		public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
 		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
 		{
-			Quaternion q = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self)
-			{
-				localRotation = _localRotation * q;
-			}
+				localRotation = _localRotation * Quaternion.Euler(eulers);
 			else
-			{
-				rotation = q * rotation;
-			}
+				rotation = Quaternion.Euler(eulers) * rotation;
 		}
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -151,17 +121,14 @@ namespace UnityEngine
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
-			Vector3 dir = worldPosition - position;
-			if (dir.sqrMagnitude > 1e-12f)
-			{
-				rotation = Quaternion.LookRotation(dir, worldUp);
-			}
+			if ((worldPosition - position).sqrMagnitude > 1e-12f)
+				rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
 		}
 
-		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
+		static float Div(float a, float b) => b == 0f ? 0f : a / b;
 	}
 }
