@@ -255,7 +255,7 @@ public class LobbyUI : SceneSingleton<LobbyUI>
             {
                 ShowNoAdsAlertPopup();
             }
-            else if (state == EAdsReadyState.Ready)
+            else if (state == EAdsReadyState.Expired)
             {
                 ShowNoAdsAlertPopup();
             }

@@ -30,13 +30,7 @@ public static class Res
 
     public static GameObject GetPrefab(string name)
     {
-        GameObject prefab;
-        if (!_prefabs.TryGetValue(name, out prefab))
-        {
-            prefab = Resources.Load<GameObject>("Prefabs/" + name);
-            _prefabs.Add(name, prefab);
-        }
-        return prefab;
+        return Get(_prefabs, "Prefabs/" + name);
     }
 
     public static Sprite GetSprite(UID uid)
@@ -46,12 +40,17 @@ public static class Res
 
     public static Sprite GetSprite(string name)
     {
-        Sprite sprite;
-        if (!_sprites.TryGetValue(name, out sprite))
+        return Get(_sprites, "Sprites/" + name);
+    }
+
+    private static T Get<T>(Dictionary<string, T> loaded, string path) where T : Object
+    {
+        T asset;
+        if (!loaded.TryGetValue(path, out asset))
         {
-            sprite = Resources.Load<Sprite>("Sprites/" + name);
-            _sprites.Add(name, sprite);
+            asset = Resources.Load<T>(path);
+            loaded.Add(path, asset);
         }
-        return sprite;
+        return asset;
     }
 }

@@ -45,6 +45,13 @@ public class CoreFixture : IUnitViewFactory
 		return GameLogic.CreateUnit( uid, side, Stat.Get( uid ), new Vector( x, y ) );
 	}
 
+	public void Kill( BaseUnit unit )
+	{
+		Damage kill = new Damage();
+		kill._damage = 100000;
+		unit.Hit( kill );
+	}
+
 	public int Count( string prefix )
 	{
 		return Log.FindAll( line => line.StartsWith( prefix ) ).Count;

@@ -131,10 +131,7 @@ public class CoreTests : IClassFixture<CoreFixture>
 	public void AHalfTrackReleasesFourRiflemenWhenItDies()
 	{
 		_core.Start( 1 );
-		BaseUnit halfTrack = _core.Create( UID.G_Hanomag, SIDE.UP, 0, 2000 );
-		Damage kill = new Damage();
-		kill._damage = 100000;
-		halfTrack.Hit( kill );
+		_core.Kill( _core.Create( UID.G_Hanomag, SIDE.UP, 0, 2000 ) );
 		Assert.Equal( 0, GameLogic.GetUnitCount( SIDE.UP ) );
 		GameLogic.Update();
 		List<BaseUnit> crew = GameLogic.GetUnitList( SIDE.UP );
@@ -147,9 +144,7 @@ public class CoreTests : IClassFixture<CoreFixture>
 	{
 		_core.Start( 1 );
 		BaseUnit unit = _core.Create( UID.U_Rifle, SIDE.DOWN, 0, 0 );
-		Damage kill = new Damage();
-		kill._damage = 100000;
-		unit.Hit( kill );
+		_core.Kill( unit );
 		for (int i = 0; i <= Stat.Get( UID.U_Rifle )._destroyDelayFrame; i++)
 		{
 			GameLogic.Update();
