@@ -85,7 +85,7 @@ public static class Player
                 Post(words[1], words.Skip(2));
                 break;
             case "show":
-                foreach (Transform root in words.Length > 1 ? new[] { GameObject.Find(words[1]).transform } : Roots())
+                foreach (Transform root in words.Length > 1 ? new[] { GameObject.Find(string.Join(" ", words.Skip(1))).transform } : Roots())
                     Show(root, output);
                 break;
             default:

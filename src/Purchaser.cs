@@ -39,19 +39,4 @@ public class Purchaser : IStoreListener
         if (noti != null)
             noti.PostNotification(Message.Purchaser_Initialized, this);
     }
-
-    public void OnInitializeFailed(InitializationFailureReason error)
-    {
-        Debug.LogError("Purchasing failed to initialize: " + error);
-    }
-
-    public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
-    {
-        return PurchaseProcessingResult.Complete;
-    }
-
-    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
-    {
-        Debug.Log("Purchase failed: " + product.definition.id + " " + failureReason);
-    }
 }

@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		readonly string _className;
 
@@ -18,7 +18,6 @@ namespace UnityEngine
 			Debug.LogWarning("AndroidJavaObject: no field " + _className + "." + fieldName);
 			return default(T);
 		}
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
@@ -28,8 +27,9 @@ namespace UnityEngine
 
 	public class AndroidJavaProxy
 	{
-		public readonly string javaInterface;
-		public AndroidJavaProxy(string javaInterface) => this.javaInterface = javaInterface;
+		public AndroidJavaProxy(string javaInterface)
+		{
+		}
 	}
 
 	sealed class Activity : AndroidJavaObject

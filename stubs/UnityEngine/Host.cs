@@ -34,11 +34,6 @@ namespace UnityEngine
 			Input._held = held;
 		}
 		public static void PressKey(string key) => Input._pendingKeys.Add(key);
-		public static void SetScreenSize(int width, int height)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
 
 		public static bool Click(UI.Button button)
 		{
@@ -49,8 +44,6 @@ namespace UnityEngine
 		}
 
 		public static bool QuitRequested { get; internal set; }
-		// The last exception a script message, coroutine, invoke or scene builder threw (each is logged).
-		public static Exception LastException { get; set; }
 
 		// Destroys every object (DontDestroyOnLoad ones too), clears time, input and pending work and
 		// sceneLoaded subscribers; keeps registered scenes and prefabs.
@@ -61,7 +54,6 @@ namespace UnityEngine
 			SceneManagement.SceneManager.ClearSubscribers();
 			EventSystems.EventSystem.current = null;
 			QuitRequested = false;
-			LastException = null;
 		}
 	}
 
@@ -71,16 +63,14 @@ namespace UnityEngine
 
 		public static float time => (float)(Engine.InFixedStep ? Engine.FixedNow : Engine.Now);
 		public static float deltaTime => Engine.InFixedStep ? fixedDeltaTime : Engine.DeltaTime;
-		public static float unscaledDeltaTime => Engine.UnscaledDeltaTime;
 		public static float fixedTime => (float)Engine.FixedNow;
-		public static float fixedDeltaTime { get; set; } = 0.04f;
+		public static float fixedDeltaTime { get; } = 0.04f;
 		public static float timeScale { get => _timeScale; set => _timeScale = Math.Max(0f, value); }
-		public static int frameCount => Engine.FrameCount;
 	}
 
 	public enum TouchPhase
 	{
-		Began, Moved, Stationary, Ended, Canceled
+		Began, Moved, Ended, Canceled
 	}
 
 	public struct Touch
@@ -97,27 +87,25 @@ namespace UnityEngine
 		internal static HashSet<string> _pendingKeys = new HashSet<string>();
 		internal static bool _held;
 		static HashSet<string> _keys = new HashSet<string>();
-		static bool _wasHeld, _down, _up;
+		static bool _wasHeld, _down;
 
 		public static int touchCount => _touches.Length;
 		public static Touch GetTouch(int index) => _touches[index];
 		public static Vector3 mousePosition => _mousePosition;
 		public static bool GetMouseButton(int button) => button == 0 && _held;
 		public static bool GetMouseButtonDown(int button) => button == 0 && _down;
-		public static bool GetMouseButtonUp(int button) => button == 0 && _up;
 		public static bool GetKeyDown(string name) => _keys.Contains(name);
 
 		internal static void BeginFrame()
 		{
 			_down = _held && !_wasHeld;
-			_up = !_held && _wasHeld;
 			_wasHeld = _held;
 			_keys = _pendingKeys;
 			_pendingKeys = new HashSet<string>();
 		}
 		internal static void EndFrame()
 		{
-			_down = _up = false;
+			_down = false;
 			_keys.Clear();
 		}
 		internal static void Reset()
@@ -138,7 +126,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isPlaying => true;
 		public static SystemLanguage systemLanguage => (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("ko") ? SystemLanguage.Korean : SystemLanguage.English;
 		public static void Quit()
 		{
@@ -149,8 +136,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; internal set; } = 1280;
-		public static int height { get; internal set; } = 720;
+		public static int width { get; } = 1280;
+		public static int height { get; } = 720;
 	}
 
 	public static class QualitySettings

@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) => Engine.Run(this, Engine.Delayed(this, methodName, time))._invoke = methodName;
 		public void CancelInvoke(string methodName = null) => Engine.Stop(c => c._owner == (object)this && c._invoke != null && (methodName == null || c._invoke == methodName));
-		public bool IsInvoking(string methodName = null) => Engine.Coroutines.Exists(c => c._owner == (object)this && !c._done && c._invoke != null && (methodName == null || c._invoke == methodName));
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -36,7 +35,6 @@ namespace UnityEngine
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return null;
 		}
-		public void StopAllCoroutines() => Engine.Stop(c => c._owner == (object)this && c._invoke == null);
 	}
 
 	public class YieldInstruction
@@ -122,7 +120,7 @@ namespace UnityEngine
 				Call(mb, mb.Message(msg));
 		}
 
-		// Runs script code; an exception is logged (as Unity does) and kept in Host.LastException.
+		// Runs script code; an exception is logged (as Unity does).
 		internal static object Try(Func<object> action)
 		{
 			try
@@ -131,7 +129,6 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Host.LastException = e;
 				Debug.LogException(e);
 				return null;
 			}

@@ -14,18 +14,11 @@ namespace UnityEngine
 		public static Vector2 zero => new Vector2(0, 0);
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
-		public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
-		public void Set(float newX, float newY) => this = new Vector2(newX, newY);
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => a * d;
 		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
 	}
 
 	public struct Vector3
@@ -51,12 +44,9 @@ namespace UnityEngine
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
@@ -101,7 +91,6 @@ namespace UnityEngine
 					ey = Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
 				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
 			}
-			set => this = Euler(value);
 		}
 
 		static float Degrees(double radians)
@@ -122,7 +111,6 @@ namespace UnityEngine
 			return n > 1e-6f ? new Quaternion(x / n, y / n, z / n, w / n) : identity;
 		}
 
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
 			Vector3 f = forward.normalized;
@@ -171,14 +159,6 @@ namespace UnityEngine
 					r[i] += a[i / 4, k] * b[k, i % 4];
 			return new Matrix4x4 { _m = r };
 		}
-
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			float[] r = new float[4];
-			for (int i = 0; i < 4; i++)
-				r[i] = this[i, 0] * p.x + this[i, 1] * p.y + this[i, 2] * p.z + this[i, 3];
-			return new Vector3(r[0], r[1], r[2]) / (r[3] != 0 ? r[3] : 1);
-		}
 	}
 
 	public static class Mathf
@@ -189,15 +169,11 @@ namespace UnityEngine
 		public const float Rad2Deg = 180f / PI;
 
 		public static float Sin(float f) => (float)Math.Sin(f);
-		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Tan(float f) => (float)Math.Tan(f);
 		public static float Asin(float f) => (float)Math.Asin(f);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-		public static float Sqrt(float f) => (float)Math.Sqrt(f);
-		public static float Abs(float f) => Math.Abs(f);
 		public static int Abs(int i) => Math.Abs(i);
 		public static float Min(float a, float b) => a < b ? a : b;
-		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
 		public static int RoundToInt(float f) => (int)Math.Round(f);
@@ -214,8 +190,6 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a = 1f) => (this.r, this.g, this.b, this.a) = (r, g, b, a);
 
 		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
-		public static Color clear => new Color(0, 0, 0, 0);
 
 		public static Color Lerp(Color a, Color b, float t) => a + (b + a * -1) * Mathf.Clamp01(t);
 		public static Color operator +(Color a, Color b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
@@ -240,7 +214,6 @@ namespace UnityEngine
 	{
 		static System.Random _rng = new System.Random();
 
-		public static void InitState(int seed) => _rng = new System.Random(seed);
 		public static float value => (float)(_rng.Next(0, 0x1000001) / (double)0x1000000);
 		public static float Range(float min, float max) => min + (max - min) * value;
 		// [min, max); min when max <= min.

@@ -15,7 +15,6 @@ namespace UnityEngine
 
 	public static class Gizmos
 	{
-		public static Color color { get; set; } = Color.white;
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 		public static void DrawSphere(Vector3 center, float radius) { }
@@ -24,22 +23,16 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) => m_Type1 = requiredComponent2;
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) => m_Type2 = requiredComponent3;
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
-		public AddComponentMenu(string menuName) => componentMenu = menuName;
-		public string componentMenu { get; }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
+		public AddComponentMenu(string menuName)
+		{
+		}
 	}
 
 	public class Renderer : Component
@@ -49,7 +42,6 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
 	}
 
@@ -64,7 +56,6 @@ namespace UnityEngine
 
 		public int positionCount { get => _positions.Length; set => Array.Resize(ref _positions, Math.Max(0, value)); }
 		public void SetPosition(int index, Vector3 position) => _positions[index] = position;
-		public Vector3 GetPosition(int index) => _positions[index];
 	}
 
 	// Plays for duration seconds of scaled time (or until stopped, when loop); starts on enable when playOnAwake.
@@ -91,7 +82,7 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length { get; internal set; } = 1f;
+		public float length { get; } = 1f;
 	}
 
 	// Plays for the clip's length of unscaled time (or until stopped, when loop).
@@ -103,7 +94,7 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool playOnAwake { get; set; } = true;
+		public bool playOnAwake { get; } = true;
 		public bool isPlaying => _playing && clip != null && (loop || Engine.UnscaledNow - _start < clip.length);
 		public void Play() => (_playing, _start) = (clip != null, Engine.UnscaledNow);
 		public void Stop() => _playing = false;

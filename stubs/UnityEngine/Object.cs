@@ -26,9 +26,7 @@ namespace UnityEngine
 		public static bool operator ==(Object a, Object b) => Alive(a) && Alive(b) ? ReferenceEquals(a, b) : Alive(a) == Alive(b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null, default);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, null, default);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, position, rotation);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, position, rotation);
 
 		// At the end of the frame (the first one t seconds of scaled time later).
 		public static void Destroy(Object obj, float t = 0f)
@@ -96,9 +94,8 @@ namespace UnityEngine
 				return null;
 			}
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && GetComponent(t) is null)
-						AddComponent(t);
+				if (req.m_Type0 != null && GetComponent(req.m_Type0) is null)
+					AddComponent(req.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			if (_running)
@@ -119,23 +116,21 @@ namespace UnityEngine
 			return default(T);
 		}
 		public Component GetComponent(Type type) => _components.Find(type.IsInstanceOfType);
-		public T[] GetComponents<T>() => Collect<T>(this, new List<T>(), true, false).ToArray();
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			T[] all = GetComponentsInChildren<T>(includeInactive);
 			return all.Length > 0 ? all[0] : default(T);
 		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Collect<T>(this, new List<T>(), includeInactive, true).ToArray();
-		static List<T> Collect<T>(GameObject go, List<T> list, bool includeInactive, bool recurse)
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Collect<T>(this, new List<T>(), includeInactive).ToArray();
+		static List<T> Collect<T>(GameObject go, List<T> list, bool includeInactive)
 		{
 			if (!includeInactive && !go.activeInHierarchy)
 				return list;
 			foreach (Component c in go._components)
 				if (c is T t)
 					list.Add(t);
-			if (recurse)
-				foreach (Transform child in go._transform._children)
-					Collect(child._gameObject, list, includeInactive, true);
+			foreach (Transform child in go._transform._children)
+				Collect(child._gameObject, list, includeInactive);
 			return list;
 		}
 
@@ -190,10 +185,8 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => _gameObject.GetComponent(type);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null) => _gameObject.SendMessage(methodName, value);
 
 		internal virtual bool EnabledFlag => true;
 		internal virtual void EngineEnable() { }
@@ -222,7 +215,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<Type, List<FieldInfo>> _fields = new Dictionary<Type, List<FieldInfo>>();
 
-		internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			if (!Object.Alive(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -235,29 +228,20 @@ namespace UnityEngine
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}
-			GameObject root = CloneTree(src, parent is null ? Engine.LoadedScene : parent._gameObject._scene, map);
+			GameObject root = CloneTree(src, map);
 			root.name = src.name + "(Clone)";
 			foreach (KeyValuePair<object, object> pair in map)
 				if (pair.Key is Component c && !(c is Transform))
 					CopyFields(c, pair.Value, map);
-			Transform rt = root._transform;
-			if (!(parent is null))
-			{
-				rt._parent = parent;
-				parent._children.Add(rt);
-			}
-			if (position.HasValue || parent is null)
-			{
-				rt.position = position ?? src._transform.position;
-				rt.rotation = position.HasValue ? rotation : src._transform.rotation;
-			}
+			root._transform.position = position;
+			root._transform.rotation = rotation;
 			Engine.Refresh(root);
 			return (Object)map[original];
 		}
 
-		static GameObject CloneTree(GameObject src, int scene, Dictionary<object, object> map)
+		static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
 		{
-			GameObject go = new GameObject(src.name, scene, false) { tag = src.tag, layer = src.layer, _activeSelf = src._activeSelf };
+			GameObject go = new GameObject(src.name, Engine.LoadedScene, false) { tag = src.tag, layer = src.layer, _activeSelf = src._activeSelf };
 			Transform t = go._transform, st = src._transform;
 			t._localPosition = st._localPosition;
 			t._localRotation = st._localRotation;
@@ -274,7 +258,7 @@ namespace UnityEngine
 			}
 			foreach (Transform child in st._children)
 			{
-				Transform ct = CloneTree(child._gameObject, scene, map)._transform;
+				Transform ct = CloneTree(child._gameObject, map)._transform;
 				ct._parent = t;
 				t._children.Add(ct);
 			}

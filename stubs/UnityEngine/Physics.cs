@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
+		public bool enabled { get; } = true;
 		internal virtual Vector3[] WorldBox() => null;
 	}
 
@@ -34,18 +34,13 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		internal Collision(Collider other) => collider = other;
-		public Collider collider { get; }
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
+		internal Collision() { }
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
-		public Collider collider { get; internal set; }
-		public Transform transform => collider?.transform;
 	}
 
 	public static class Physics
@@ -80,7 +75,7 @@ namespace UnityEngine
 				if (enter <= exit && enter >= 0 && enter <= maxDistance && !(found && enter >= hitInfo.distance))
 				{
 					found = true;
-					hitInfo = new RaycastHit { point = ray.GetPoint(enter), distance = enter, collider = c };
+					hitInfo = new RaycastHit { point = ray.GetPoint(enter), distance = enter };
 				}
 			}
 			return found;
@@ -134,16 +129,16 @@ namespace UnityEngine
 			_touching = touching;
 			foreach (Collider[] pair in entered)
 			{
-				Send(pair[0], pair[1]);
-				Send(pair[1], pair[0]);
+				Send(pair[0]);
+				Send(pair[1]);
 			}
 		}
 
-		static void Send(Collider self, Collider other)
+		static void Send(Collider self)
 		{
 			foreach (Component c in self._gameObject._components.ToArray())
 				if (c is MonoBehaviour mb && mb._awoken && !mb._destroyed && mb.Message(Msg.OnCollisionEnter) != null)
-					Engine.Call(mb, mb.Message(Msg.OnCollisionEnter), new object[] { new Collision(other) });
+					Engine.Call(mb, mb.Message(Msg.OnCollisionEnter), new object[] { new Collision() });
 		}
 
 		internal static void Reset() => _touching.Clear();
@@ -153,8 +148,8 @@ namespace UnityEngine
 	{
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
+		public float fieldOfView { get; } = 60f;
+		public float nearClipPlane { get; } = 0.3f;
 		public float aspect => pixelWidth / (float)pixelHeight;
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;

@@ -14,7 +14,6 @@ namespace UnityEngine
 	{
 		readonly byte[] _bytes;
 
-		public TextAsset(string text) => _bytes = Encoding.UTF8.GetBytes(text ?? "");
 		internal TextAsset(byte[] bytes) => _bytes = bytes;
 		public byte[] bytes => (byte[])_bytes.Clone();
 		public string text => Encoding.UTF8.GetString(_bytes).TrimStart('\uFEFF');
@@ -36,7 +35,6 @@ namespace UnityEngine
 		internal static void Register(string path, GameObject prefab) => _assets["GameObject:" + path.Trim('/')] = prefab;
 
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-		public static Object Load(string path) => Load(path, typeof(Object));
 
 		// A registered prefab (or a component of it), else the file Assets/Resources/path.* as a TextAsset,
 		// else a blank placeholder GameObject, Sprite or AudioClip (the same one for the same path).
@@ -113,21 +111,6 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string v ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
 		public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
-		public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f') is string v ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-		public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
-		public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
-		public static void SetString(string key, string value) => Set(key, 's', value ?? "");
-		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key))
-				Save();
-		}
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
 
 		public static void Save()
 		{

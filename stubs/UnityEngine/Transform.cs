@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public enum Space
 	{
-		World,
 		Self
 	}
 
@@ -83,8 +82,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
 		public Matrix4x4 localToWorldMatrix
 		{
 			get
@@ -107,21 +104,14 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self)
-				localRotation = _localRotation * Quaternion.Euler(eulers);
-			else
-				rotation = Quaternion.Euler(eulers) * rotation;
-		}
+		public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += TransformDirection(translation);
+		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) => localRotation = _localRotation * Quaternion.Euler(eulers);
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{

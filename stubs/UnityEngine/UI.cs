@@ -7,7 +7,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
 	public abstract class UnityEventBase
@@ -15,9 +14,7 @@ namespace UnityEngine.Events
 		List<Delegate> _calls = new List<Delegate>();
 
 		protected void AddCall(Delegate call) => _calls.Add(call);
-		protected void RemoveCall(Delegate call) => _calls.Remove(call);
 		protected Delegate[] Calls => _calls.ToArray();
-		public void RemoveAllListeners() => _calls.Clear();
 
 		internal UnityEventBase CloneWith(Func<object, object> remap)
 		{
@@ -30,15 +27,7 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) => AddCall(call);
-		public void RemoveListener(UnityAction call) => RemoveCall(call);
 		public void Invoke() => Array.ForEach(Calls, d => ((UnityAction)d)());
-	}
-
-	public class UnityEvent<T0> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0> call) => AddCall(call);
-		public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
-		public void Invoke(T0 arg0) => Array.ForEach(Calls, d => ((UnityAction<T0>)d)(arg0));
 	}
 }
 
@@ -46,11 +35,8 @@ namespace UnityEngine.EventSystems
 {
 	public abstract class UIBehaviour : MonoBehaviour
 	{
-		protected virtual void Awake() { }
 		protected virtual void OnEnable() { }
-		protected virtual void Start() { }
 		protected virtual void OnDisable() { }
-		protected virtual void OnDestroy() { }
 		public virtual bool IsActive() => isActiveAndEnabled;
 	}
 
@@ -87,8 +73,6 @@ namespace UnityEngine.UI
 		internal readonly List<UIVertex> _verts = new List<UIVertex>();
 		readonly List<int> _indices = new List<int>();
 
-		public int currentVertCount => _verts.Count;
-		public int currentIndexCount => _indices.Count;
 		public void Clear()
 		{
 			_verts.Clear();
@@ -96,8 +80,6 @@ namespace UnityEngine.UI
 		}
 		public void AddVert(UIVertex v) => _verts.Add(v);
 		public void AddTriangle(int idx0, int idx1, int idx2) => _indices.AddRange(new[] { idx0, idx1, idx2 });
-		public void PopulateUIVertex(ref UIVertex vertex, int i) => vertex = _verts[i];
-		public void SetUIVertex(UIVertex vertex, int i) => _verts[i] = vertex;
 		public void AddUIVertexTriangleStream(List<UIVertex> verts)
 		{
 			for (int i = 0; i < verts.Count; i++)
@@ -111,7 +93,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	// Rebuilds its quad (Size, centred) when enabled or changed, runs the object's enabled mesh
+	// Rebuilds its quad (100 x 100, centred) when enabled or changed, runs the object's enabled mesh
 	// modifiers over it and keeps the result in Vertices.
 	public abstract class Graphic : UIBehaviour
 	{
@@ -120,8 +102,6 @@ namespace UnityEngine.UI
 		[NonSerialized] List<UIVertex> _vertices = new List<UIVertex>();
 
 		public virtual Color color { get => _color; set => SetDirty(_color = value); }
-		// Host-side quad size (Unity's RectTransform).
-		public Vector2 Size { get => _size; set => SetDirty(_size = value); }
 		public IReadOnlyList<UIVertex> Vertices => _vertices;
 		protected void SetDirty(object changed) => SetVerticesDirty();
 
@@ -176,7 +156,7 @@ namespace UnityEngine.UI
 		{
 		}
 
-		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+		public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 	}
 
 	public class InputField : Selectable
@@ -187,21 +167,19 @@ namespace UnityEngine.UI
 	public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
 	{
 		protected Graphic graphic => GetComponent<Graphic>();
-		protected void SetDirty(object changed = null) => graphic?.SetVerticesDirty();
+		protected void SetDirty() => graphic?.SetVerticesDirty();
 		protected override void OnEnable() => SetDirty();
 		protected override void OnDisable() => SetDirty();
 		public abstract void ModifyMesh(VertexHelper vh);
 	}
 
-	// A copy of the mesh behind it, moved by effectDistance, in effectColor.
+	// A copy of the mesh behind it, moved by (1, -1), in half-transparent black (Unity's defaults).
 	public class Shadow : BaseMeshEffect
 	{
 		Color _effectColor = new Color(0f, 0f, 0f, 0.5f);
 		Vector2 _effectDistance = new Vector2(1f, -1f);
 
-		public Color effectColor { get => _effectColor; set => SetDirty(_effectColor = value); }
-		public Vector2 effectDistance { get => _effectDistance; set => SetDirty(_effectDistance = value); }
-		public bool useGraphicAlpha { get; set; } = true;
+		public bool useGraphicAlpha { get; } = true;
 
 		public override void ModifyMesh(VertexHelper vh)
 		{
