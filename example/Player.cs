@@ -85,8 +85,13 @@ public static class Player
                 Post(words[1], words.Skip(2));
                 break;
             case "show":
-                foreach (Transform root in words.Length > 1 ? new[] { GameObject.Find(string.Join(" ", words.Skip(1))).transform } : Roots())
-                    Show(root, output);
+                string path = string.Join(" ", words.Skip(1));
+                GameObject shown = path.Length > 0 ? GameObject.Find(path) : null;
+                if (path.Length > 0 && shown == null)
+                    output.WriteLine(path + ": not active");
+                else
+                    foreach (Transform root in shown != null ? new[] { shown.transform } : Roots())
+                        Show(root, output);
                 break;
             default:
                 throw new ArgumentException("unknown command " + words[0]);
