@@ -152,4 +152,23 @@ public class CoreTests : IClassFixture<CoreFixture>
 		Assert.Equal( 1, _core.Count( "release U_Rifle" ) );
 		Assert.Same( unit, _core.Create( UID.G_Rifle, SIDE.UP, 0, 0 ) );
 	}
+
+	[Fact]
+	public void ALineOfFireStopsAtTheFirstEnemyInTheWay()
+	{
+		_core.Start( 1 );
+		BaseUnit far = _core.Create( UID.G_Rifle, SIDE.UP, 0, 1000 );
+		BaseUnit near = _core.Create( UID.G_Rifle, SIDE.UP, 0, 500 );
+		_core.Create( UID.U_Rifle, SIDE.DOWN, 0, 200 );
+		Vector hitPos = new Vector();
+		Assert.Same( near, Physics.Linecast( new Vector( 0, 0 ), far._pos, 1 << (int)SIDE.UP, hitPos ) );
+		Assert.Equal( 500 - near._width, hitPos._y );
+		Assert.Null( Physics.Raycast( new Vector( 0, 0 ), Math.D180, 2000, 1 << (int)SIDE.UP, hitPos ) );
+
+		// Angles by quadrant: 0 faces +x, 9000 +y.
+		Assert.Equal( Math.D90, Physics.LookRotation( new Vector( 0, 0 ), new Vector( 0, 5 ) ) );
+		Assert.InRange( Physics.LookRotation( new Vector( 0, 0 ), new Vector( -100, 100 ) ), 13499, 13501 );
+		Assert.InRange( Physics.LookRotation( new Vector( 0, 0 ), new Vector( -100, -100 ) ), 22499, 22501 );
+		Assert.InRange( Physics.LookRotation( new Vector( 0, 0 ), new Vector( 100, -100 ) ), 31499, 31501 );
+	}
 }

@@ -40,4 +40,14 @@ public class ScriptTests : IClassFixture<CoreFixture>
 		Assert.True( tank.CheckInRect( new Vector3( 4.5f, 0, -6.5f ) ) );
 		Assert.False( tank.CheckInRect( new Vector3( 5.0f, 0, -5.5f ) ) );
 	}
+
+	[Fact]
+	public void LangReadsTheColumnOfItsLanguageOnly()
+	{
+		string text = "KEY\tEnglish\tKorean\nWIN\tVictory!\t승리!\nSHORT\tOnly English\n";
+		Assert.True( Lang.Init( "Korean", text ) );
+		Assert.Equal( "승리!", Lang.Get( "WIN" ) );
+		Assert.Null( Lang.Get( "SHORT" ) );
+		Assert.False( Lang.Init( "French", text ) );
+	}
 }
