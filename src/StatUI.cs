@@ -42,8 +42,8 @@ public class StatUI : SceneSingleton<StatUI>
         LoadUnits(VIEW_CONSTANT.NATION_PREFIXES[index]);
         ApplyUnitCards();
         // Selects the first unit of the new nation, which assumes the nation has at least one
-        // valid unit.
-        OnButtonClicked(0);
+        // valid unit, and highlights its button as a click does.
+        transform.Find("UnitButton0").GetComponent<StatUnitButton>().OnClick();
     }
 
     public void OnButtonClicked(int index)

@@ -112,7 +112,7 @@ public class TestLobbyCamera : MonoBehaviour
                 Input.GetTouch(0).phase == TouchPhase.Ended ||
                 Input.GetTouch(0).phase == TouchPhase.Canceled) return;
 
-            if (_oldTouchPositions[0] == null)
+            if (_oldTouchPositions[0] == null || _oldTouchPositions[1] != null)
             {
                 // If a pinch has just ended, the remaining finger continues as a scroll, not a
                 // tap, so lifting from a zoom places nothing.

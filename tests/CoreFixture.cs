@@ -45,6 +45,18 @@ public class CoreFixture : IUnitViewFactory
 		return GameLogic.CreateUnit( uid, side, Stat.Get( uid ), new Vector( x, y ) );
 	}
 
+	/// <summary>
+	/// A unit with uid's stats that neither moves nor fires: a target.
+	/// </summary>
+	public BaseUnit CreateStill( UID uid, SIDE side, int x, int y )
+	{
+		Props still = new Props();
+		still.Copy( Stat.Get( uid ) );
+		still._speed = 0;
+		still._maxRange = 0;
+		return GameLogic.CreateUnit( uid, side, still, new Vector( x, y ) );
+	}
+
 	public void Kill( BaseUnit unit )
 	{
 		Damage kill = new Damage();
@@ -73,7 +85,7 @@ public class CoreFixture : IUnitViewFactory
 		public void OnRotate( int rotation, int turretRotation ) { }
 		public void OnStop( Vector pos ) { }
 		public void OnAttack( int rotation, int turretRotation, int fireAngle, int fireCount ) { _log.Add( "attack " + _uid ); }
-		public void OnExplode( BaseUnit target, Vector hitPos, int hitHeight ) { _log.Add( (target == null ? "miss " : "hit ") + _uid ); }
+		public void OnExplode( BaseUnit target, Vector hitPos, int hitHeight ) { _log.Add( (target == null ? "miss " : "hit ") + _uid + " at " + hitPos._x + "," + hitPos._y ); }
 		public void OnDie( ATTACK_TYPE attackType ) { _log.Add( "die " + _uid ); }
 		public void OnRelease() { _log.Add( "release " + _uid ); }
 	}

@@ -88,11 +88,7 @@ public class CoreTests : IClassFixture<CoreFixture>
 		blind._accuracy = 0;
 		blind._scatter = 4000;
 		GameLogic.CreateUnit( UID.U_Sniper, SIDE.DOWN, blind, new Vector( 0, 0 ) );
-		Props still = new Props();
-		still.Copy( Stat.Get( UID.G_PanzerIV ) );
-		still._speed = 0;
-		still._maxRange = 0;
-		BaseUnit target = GameLogic.CreateUnit( UID.G_PanzerIV, SIDE.UP, still, new Vector( 0, 2000 ) );
+		BaseUnit target = _core.CreateStill( UID.G_PanzerIV, SIDE.UP, 0, 2000 );
 		GameLogic.Start();
 		for (int i = 0; i < 300; i++)
 		{
@@ -102,6 +98,20 @@ public class CoreTests : IClassFixture<CoreFixture>
 		Assert.True( _core.Count( "miss GunProjectile" ) > 0 );
 		Assert.Equal( 0, _core.Count( "hit GunProjectile" ) );
 		Assert.True( Physics.Exist( target.Id ) );
+	}
+
+	[Fact]
+	public void AShotAtACloseTargetExplodesOnIt()
+	{
+		_core.Start( 1 );
+		_core.CreateStill( UID.G_Rifle, SIDE.UP, 0, 200 );
+		_core.Create( UID.U_MG, SIDE.DOWN, 0, 0 );
+		GameLogic.Start();
+		for (int i = 0; i < 100 && _core.Count( "hit " ) == 0; i++)
+		{
+			GameLogic.Update();
+		}
+		Assert.Equal( "hit GunProjectile at 0,200", _core.Log.Find( line => line.StartsWith( "hit " ) ) );
 	}
 
 	[Fact]

@@ -149,6 +149,8 @@ public class JobTests : IClassFixture<PlayerFixture>
 		Run( "call LobbyUI.Select U_Rifle", Tap( 0, -10 ), Tap( 2, -10 ), "call LobbyUI.ClearAll" );
 		Assert.Equal( "100", TextOf( "Canvas/TopCenter/BgCenter/SalaryCap" ) );
 
+		Run( "call LobbyUI.ViewAdMovie", "post AdsManager_Ads_RequestFinished state=Ready zoneId=LobbyAd" );
+		Assert.False( Active( "Canvas/NoAdPopup" ) );
 		Run( "call LobbyUI.ViewAdMovie", "post AdsManager_Ads_RequestFinished state=NotReady zoneId=LobbyAd" );
 		Assert.True( Active( "Canvas/NoAdPopup" ) );
 		Run( "post AdsManager_Ads_WatchFinished result=Finished zoneId=LobbyAd" );
@@ -245,6 +247,16 @@ public class JobTests : IClassFixture<PlayerFixture>
 			Run( "drag 640 360 740 360", "pinch 100 200" );
 			Assert.True( camera.transform.position.x < -1 );
 			Assert.True( camera.orthographicSize < 25 );
+			// Lifting the first finger of a pinch: the second goes on scrolling from where it is.
+			Vector3 zoomed = camera.transform.position;
+			Host.SetTouches( new Touch { fingerId = 0, position = new Vector2( 540, 360 ) }, new Touch { fingerId = 1, position = new Vector2( 740, 360 ) } );
+			Host.Step();
+			Host.SetTouches( new Touch { fingerId = 1, position = new Vector2( 740, 360 ) } );
+			Host.Step();
+			Host.Step();
+			Host.SetTouches();
+			Host.Step();
+			Assert.Equal( zoomed, camera.transform.position );
 			Assert.Equal( "120", TextOf( "Canvas/Money" ) );
 		}
 		finally
